@@ -123,10 +123,10 @@ namespace TORTEZA.MboxWriter
                             {
                                 p_objFolder.m_strFolderName = p_objFolder.m_strFolderName.Substring(0, 20) + "LongPathFile";
 
-                                subdir = m_DestinationFolder + "\\LongPathMailsFolder\\" + p_objFolder.m_strFolderName;
+                                subdir = Path.Combine(m_DestinationFolder, "LongPathMailsFolder", p_objFolder.m_strFolderName);
                             }
                         }
-                        else subdir = m_DestinationFolder + "\\LongPathMailsFolder\\LongPathMailStore";
+                        else subdir = Path.Combine(m_DestinationFolder, "LongPathMailsFolder", "LongPathMailStore");
                     }
                     try
                     {
@@ -211,7 +211,7 @@ namespace TORTEZA.MboxWriter
                 if (p_objFolder != null)
                 {
                     string subdir = null; ;
-                    subdir = m_DestinationFolder + "\\" + RemoveInvalidChar(p_objFolder.m_folderPath).TrimStart('\\');
+                    subdir = Path.Combine(m_DestinationFolder, RemoveInvalidChar(p_objFolder.m_folderPath).TrimStart('\\'));
                     /*DW-11080 */
                     if (!string.IsNullOrEmpty(p_objFolder.m_strFolderName))
                         p_objFolder.m_strFolderName = RemoveInvalidCharsFromFileName(p_objFolder.m_strFolderName);
@@ -225,10 +225,10 @@ namespace TORTEZA.MboxWriter
                                 p_objFolder.m_strFolderName = p_objFolder.m_strFolderName.Substring(0, 20);
                             }
                             string ParentFolderName = new DirectoryInfo(p_objFolder.m_folderPath).Parent.Name;
-                            subdir = m_DestinationFolder + "\\CDTPL\\" + ParentFolderName + "\\" + p_objFolder.m_strFolderName;
+                            subdir = Path.Combine(m_DestinationFolder, "CDTPL", ParentFolderName, p_objFolder.m_strFolderName);
 
                         }
-                        else subdir = m_DestinationFolder + "\\CDTPL\\LongPathMailStore";
+                        else subdir = Path.Combine(m_DestinationFolder, "CDTPL", "LongPathMailStore");
                     }
                     try
                     {
@@ -322,14 +322,14 @@ namespace TORTEZA.MboxWriter
 					{
                         foreach (char rep in Path.GetInvalidFileNameChars())
                             arStrNow[intCounter] = arStrNow[intCounter].Replace(rep, '_');
-                        FinalString = FinalString + "\\" + arStrNow[intCounter];
+                        FinalString = FinalString + Path.DirectorySeparatorChar + arStrNow[intCounter];
 					}
 				}
 			}
 			catch (Exception ex)
 			{
 			}
-			return FinalString.TrimStart('\\');
+			return FinalString.TrimStart(Path.DirectorySeparatorChar);
 		}
 
         /// <summary>
@@ -394,8 +394,8 @@ namespace TORTEZA.MboxWriter
 		{
 			try
 			{
-				if(oMBoxFile == null)
-					oMBoxFile = new FileStream(p_FilePath, FileMode.Append, FileAccess.Write);
+				if(oMBoxFile == null || oMBoxFile.Name != Path.GetFullPath(p_FilePath))
+					createMboxFile(p_FilePath);
 				if(oSW == null)
 				{					
 					if(oMBoxFile.Name != p_FilePath)
@@ -501,6 +501,7 @@ namespace TORTEZA.MboxWriter
 			catch (Exception ex)
 			{
 				m_LogFileObj.LogError("SysFolderHierarchyView", "addEMLFromPath", ex.Message);
+				return false;
 			}
             finally
             {
@@ -575,7 +576,7 @@ namespace TORTEZA.MboxWriter
 				oEmail.FromAddress = formatSenderEmailAddress(p_objMail.SenderEmailAddress);
 				//DW-11082: mbox not able to export post MSG file or exported emails
 				sEML = sEML.Append("From ");
-				sEML = sEML.Append(p_objMail.SenderEmailAddress).Append(" ").Append(oEmail.LocalDate.DayOfWeek.ToString().Substring(0, 3)).Append(" ");
+				sEML = sEML.Append(p_objMail.SenderEmailAddress).Append(" ").Append(p_objMail.ReceivedDateTime.DayOfWeek.ToString().Substring(0, 3)).Append(" ");
 				sEML = sEML.Append(p_objMail.ReceivedDateTime.ToString("MMMM").Substring(0, 3)).Append(" ").Append(p_objMail.ReceivedDateTime.Day).Append(" ").Append(p_objMail.ReceivedDateTime.TimeOfDay.ToString()).Append(" ").Append(p_objMail.ReceivedDateTime.Year);
 				// DW-2375 - MBOX - All Body reads as attachments
 				if (!string.IsNullOrEmpty(p_objMail.HTMLBody))
@@ -610,7 +611,7 @@ namespace TORTEZA.MboxWriter
 								{
 									System.IO.Directory.CreateDirectory(strEMLAttachmentPath);
 								}
-								largAttachmentFilePath = m_DestinationFolder + "\\LargeAttachment.csv";
+								largAttachmentFilePath = Path.Combine(m_DestinationFolder, "LargeAttachment.csv");
 								if (!System.IO.File.Exists(largAttachmentFilePath))
 								{
 									FileStream fs = System.IO.File.Create(largAttachmentFilePath);

@@ -201,11 +201,11 @@ namespace MailMigrationWizard
 
             try
             {
-                string strFilePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\XML\\KeyCommands.xml";
+                string strFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "XML", "KeyCommands.xml");
                 if (!File.Exists(strFilePath))
                     return;
 
-                XmlDoc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\XML\\KeyCommands.xml");
+                XmlDoc.Load(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "XML", "KeyCommands.xml"));
                 elemList = XmlDoc.GetElementsByTagName("Commands");
                 // Only the first Commands element in the file is read; any later ones are ignored.
                 Node = elemList[0];
@@ -290,19 +290,19 @@ namespace MailMigrationWizard
                 switch (strLotusVersion)
                 {
                     case "Lotus.NotesSession.6.5":
-                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly\\6.5\\Interop.Domino.dll");
+                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly", "6.5", "Interop.Domino.dll");
                         break;
 
                     case "Lotus.NotesSession.6.53":
-                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly\\6.53\\Interop.Domino.dll");
+                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly", "6.53", "Interop.Domino.dll");
                         break;
 
                     case "Lotus.NotesSession.7.0":
-                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly\\7.0\\Interop.Domino.dll");
+                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly", "7.0", "Interop.Domino.dll");
                         break;
 
                     default:
-                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly\\Default\\Interop.Domino.dll");
+                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly", "Default", "Interop.Domino.dll");
                         break;
 
                 }
@@ -515,19 +515,19 @@ namespace MailMigrationWizard
                 switch (p_strNotesVersion)
                 {
                     case "Lotus.NotesSession.6.5":
-                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly\\6.5\\Interop.Domino.dll");
+                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly", "6.5", "Interop.Domino.dll");
                         break;
 
                     case "Lotus.NotesSession.6.53":
-                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly\\6.53\\Interop.Domino.dll");
+                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly", "6.53", "Interop.Domino.dll");
                         break;
 
                     case "Lotus.NotesSession.7.0":
-                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly\\7.0\\Interop.Domino.dll");
+                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly", "7.0", "Interop.Domino.dll");
                         break;
 
                     default:
-                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly\\Default\\Interop.Domino.dll");
+                        strSourceDllPath = Path.Combine(strSourceHost, "Assembly", "Default", "Interop.Domino.dll");
                         break;
 
                 }
@@ -652,7 +652,7 @@ namespace MailMigrationWizard
                 try
                 {
                     string startupPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-                    startupPath = startupPath + "\\BRASATRO\\Jobs\\TORTEZA_Table";
+                    startupPath = Path.Combine(startupPath, "BRASATRO", "Jobs", "TORTEZA_Table");
 
                     // If the TORTEZA_Table folder does not exist, GetFiles throws and this block is
                     // skipped. Subfolders are left in place.
@@ -936,7 +936,7 @@ namespace MailMigrationWizard
             this.tableLayoutPanel_Main.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.tableLayoutPanel_Main.Controls.Add(this.panel_Top, 0, 0);
             this.tableLayoutPanel_Main.Controls.Add(this.panel_Bottom, 0, 2);
-            this.tableLayoutPanel_Main.Controls.Add(this.tableLayoutPanel1, 2, 1);
+            this.tableLayoutPanel_Main.Controls.Add(this.tableLayoutPanel1, 0, 1);
             this.tableLayoutPanel_Main.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel_Main.Location = new System.Drawing.Point(0, 0);
             this.tableLayoutPanel_Main.Margin = new System.Windows.Forms.Padding(0);

@@ -107,11 +107,12 @@ namespace TORTEZA.MboxHelper
         }
 
         /// <summary>
-        /// Turns a folder's place in the archive into its mail folder path, as "\\Inbox\\Sub".
+        /// Turns a folder's place in the archive into its mail folder path, less com.microsoft.__Messages,
+        /// as "\\Accounts\\a@a.test\\Inbox\\Sub" or "\\Local\\Inbox", so that each account keeps its own folders.
         /// </summary>
         private static string ToFolderPath(string p_strDir)
         {
-            return "\\" + p_strDir.Substring(p_strDir.IndexOf(MESSAGES_DIR) + MESSAGES_DIR.Length).Replace('/', '\\');
+            return "\\" + p_strDir.Replace("/" + MESSAGES_DIR, "/").Replace('/', '\\');
         }
 
         private static Mail ReadMail(XElement p_objEmail, ZipArchive p_objArchive, string p_strDir)

@@ -31,7 +31,8 @@ namespace MailMigrationWizard.Tests
 
         /// <summary>
         /// Writes an .olm: Inbox with a mail that has To, CC, an HTML body, an attachment and an
-        /// inline image, and one with a plain body; Inbox/Sub with 30 mails.
+        /// inline image, and one with a plain body; Inbox/Sub with 30 mails; and an Inbox with one
+        /// mail in each of two accounts.
         /// </summary>
         private string WriteOlm()
         {
@@ -51,6 +52,8 @@ namespace MailMigrationWizard.Tests
                 AddEntry(objArchive, ATTACHMENTS + "image001.png", "png");
                 AddEntry(objArchive, MESSAGES + "Inbox/Sub/message_00000.xml", "<emails>"
                     + string.Concat(Enumerable.Range(1, 30).Select(i => Email("Mail " + i, "<OPFMessageCopyBody>Text</OPFMessageCopyBody>"))) + "</emails>");
+                foreach (string strAccount in new[] { "a@a.test", "b@b.test" })
+                    AddEntry(objArchive, "Accounts/" + strAccount + "/com.microsoft.__Messages/Inbox/message_00000.xml", "<emails>" + Email(strAccount, "") + "</emails>");
             }
             return strOlm;
         }
@@ -62,10 +65,13 @@ namespace MailMigrationWizard.Tests
             objForm.m_objFirstStepOfOlm.txt_OlmFile.Text = WriteOlm();
             objForm.m_objFirstStepOfOlm.btn_Next_Click(null, EventArgs.Empty);
             string strDest = Path.Combine(m_strDir, "demo");
-            Assert.Equal(new[] { 27, 0 }, objForm.m_objSecondStepUsrCntrl.ConvertOlm(strDest));
+            Assert.Equal(new[] { 29, 0 }, objForm.m_objSecondStepUsrCntrl.ConvertOlm(strDest));
             Assert.True(objForm.m_IsCompleted);
+            Assert.DoesNotContain(Directory.GetFileSystemEntries(strDest, "*", SearchOption.AllDirectories), p => p.Contains("\\"));
+            foreach (string strAccount in new[] { "a@a.test", "b@b.test" })
+                Assert.Equal(strAccount, WriterTests.ReadMbox(Path.Combine(strDest, "Accounts", strAccount, "Inbox", "Inbox.mbox")).Single().Subject);
 
-            MimeMessage[] arrInbox = WriterTests.ReadMbox(Path.Combine(strDest, "Inbox", "Inbox.mbox")).ToArray();
+            MimeMessage[] arrInbox = WriterTests.ReadMbox(Path.Combine(strDest, "Local", "Inbox", "Inbox.mbox")).ToArray();
             Assert.Equal(new[] { "Rich", "Plain" }, arrInbox.Select(m => m.Subject));
             Assert.Equal(new[] { "ann@example.com", "bob@example.com" }, arrInbox[0].To.Mailboxes.Select(m => m.Address));
             Assert.Equal("cy@example.com", arrInbox[0].Cc.Mailboxes.Single().Address);
@@ -73,10 +79,10 @@ namespace MailMigrationWizard.Tests
             MimeEntity objImage = arrInbox[0].BodyParts.Single(p => p.ContentId != null);
             Assert.Contains("src=\"cid:" + objImage.ContentId + "\"", arrInbox[0].HtmlBody);
             Assert.Equal("Just text", arrInbox[1].TextBody.Trim());
-            Assert.Equal(25, WriterTests.ReadMbox(Path.Combine(strDest, "Inbox", "Sub", "Sub.mbox")).Count);
+            Assert.Equal(25, WriterTests.ReadMbox(Path.Combine(strDest, "Local", "Inbox", "Sub", "Sub.mbox")).Count);
 
             objForm.m_objSecondStepUsrCntrl.m_bIsDemo = false;
-            Assert.Equal(new[] { 32, 0 }, objForm.m_objSecondStepUsrCntrl.ConvertOlm(Path.Combine(m_strDir, "full")));
+            Assert.Equal(new[] { 34, 0 }, objForm.m_objSecondStepUsrCntrl.ConvertOlm(Path.Combine(m_strDir, "full")));
             MainFormTests.CloseWithoutPrompt(objForm);
         }
 
@@ -86,18 +92,18 @@ namespace MailMigrationWizard.Tests
             ThreadParams objThread = new ThreadParams();
             objThread.m_strSourcePath = WriteOlm();
             Folder[] arrFolders = OLMReader.GetFolders(objThread).ToArray();
-            Assert.Equal(new[] { "\\Inbox", "\\Inbox\\Sub" }, arrFolders.Select(f => f.m_folderPath));
-            Assert.Equal(new[] { "Inbox", "Sub" }, arrFolders.Select(f => f.m_strFolderName));
+            Assert.Equal(new[] { "\\Accounts\\a@a.test\\Inbox", "\\Accounts\\b@b.test\\Inbox", "\\Local\\Inbox", "\\Local\\Inbox\\Sub" }, arrFolders.Select(f => f.m_folderPath));
+            Assert.Equal(new[] { "Inbox", "Inbox", "Inbox", "Sub" }, arrFolders.Select(f => f.m_strFolderName));
             Assert.Equal(OLMReader.READER_ID, arrFolders[1].m_objFolderID.m_objMailboxId.m_strReaderID);
 
             GetFolderItemsParams objItems = new GetFolderItemsParams();
             objItems.m_objThreadParam = objThread;
-            objItems.m_objFolderId = arrFolders[0].m_objFolderID;
+            objItems.m_objFolderId = arrFolders[2].m_objFolderID;
             Mail objMail = OLMReader.GetFolderItems(objItems).First();
             Assert.Equal("\"Ann Lee\" <ann@example.com>, bob@example.com", objMail.To);
             Assert.Equal(new DateTime(2026, 1, 5, 10, 30, 0, DateTimeKind.Utc), objMail.ReceivedDateTime);
             Assert.Equal(DateTimeKind.Utc, objMail.ReceivedDateTime.Kind);
-            Assert.Equal("\\Inbox", objMail.m_strFolderPath);
+            Assert.Equal("\\Local\\Inbox", objMail.m_strFolderPath);
             Assert.True(objMail.m_ItemSize > 0 && objMail.m_ItemSize < 0.01);
 
             GetAttachmentsFromIdsParams objAttach = new GetAttachmentsFromIdsParams();

@@ -56,6 +56,7 @@ namespace TORTEZA.MboxWriter
 		{
             try
             {
+                SaveMBox();
                 if (m_Mode == TORTEZA.Writer.SysWriterCommon.Mode.CREATE)
 					oMBoxFile = new FileStream(p_FilePath, FileMode.Create);
                 if (m_Mode == TORTEZA.Writer.SysWriterCommon.Mode.INCREMENTAL)
@@ -110,7 +111,7 @@ namespace TORTEZA.MboxWriter
                 if (p_objFolder != null)
                 {
                     /*DW-11080 */
-                    string subdir = m_DestinationFolder + System.IO.Path.DirectorySeparatorChar + p_objFolder.m_folderPath.TrimStart('\\');
+                    string subdir = m_DestinationFolder + System.IO.Path.DirectorySeparatorChar + p_objFolder.m_folderPath.TrimStart('\\').Replace('\\', System.IO.Path.DirectorySeparatorChar);
 
                     if (!string.IsNullOrEmpty(p_objFolder.m_strFolderName))
                         p_objFolder.m_strFolderName = RemoveInvalidCharsFromFileName(p_objFolder.m_strFolderName);

@@ -86,6 +86,7 @@ namespace MailMigrationWizard.Tests
             WriteOne(SysWriterCommon.Mode.CREATE, "\\Inbox\\Sub", NewMail("Report", new Attachment { FileName = "report.txt", AsArray = new byte[] { 100, 97, 116, 97 } }));
 
             string strMbox = Path.Combine(m_strDest, "Inbox", "Sub", "Sub.mbox");
+            Assert.DoesNotContain(Directory.GetFileSystemEntries(m_strDest, "*", SearchOption.AllDirectories), p => p.Contains("\\"));
             Assert.StartsWith("From sender@example.com Mon Jan 5 10:30:00 2026\r\n", File.ReadAllText(strMbox));
             MimeMessage objMessage = ReadMbox(strMbox).Single();
             Assert.Equal("Report", objMessage.Subject);
@@ -151,14 +152,15 @@ namespace MailMigrationWizard.Tests
             Directory.CreateDirectory(Path.Combine(m_strDest, "Sent"));
             File.WriteAllText(Path.Combine(m_strDest, "Sent", "Sent.mbox"), "");
             IWriter objWriter = NewWriter(SysWriterCommon.Mode.INCREMENTAL);
-            foreach (string strFolder in new[] { "Inbox", "Sent" })
-            {
-                Folder objFolder = NewFolder("\\" + strFolder);
-                objWriter.AddFolder(objFolder);
-                objWriter.AddItem(objFolder, Item(NewMail("New " + strFolder)));
-            }
-            objWriter.Release();
+            Folder objInbox = NewFolder("\\Inbox");
+            Folder objSent = NewFolder("\\Sent");
+            objWriter.AddFolder(objInbox);
+            objWriter.AddItem(objInbox, Item(NewMail("New Inbox")));
+            objWriter.AddFolder(objSent);
+            // Inbox.mbox can be read before Release: the writer closed it when it moved on to Sent.
             Assert.Equal(new[] { "Old", "New Inbox" }, ReadMbox(Path.Combine(m_strDest, "Inbox", "Inbox.mbox")).Select(m => m.Subject));
+            objWriter.AddItem(objSent, Item(NewMail("New Sent")));
+            objWriter.Release();
             Assert.Equal(new[] { "New Sent" }, ReadMbox(Path.Combine(m_strDest, "Sent", "Sent.mbox")).Select(m => m.Subject));
         }
 

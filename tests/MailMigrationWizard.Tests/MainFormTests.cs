@@ -16,6 +16,30 @@ namespace MailMigrationWizard.Tests
             return (T)typeof(MainForm).GetField(p_strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p_objForm);
         }
 
+        /// <summary>
+        /// Runs p_objAction while a timer on this thread waits for the message box titled p_strTitle,
+        /// clicks its p_strButton and keeps its text; returns that text, or null when no such box came up.
+        /// </summary>
+        internal static string Answer(string p_strTitle, string p_strButton, Action p_objAction)
+        {
+            string strText = null;
+            using (Timer objTimer = new Timer { Interval = 50 })
+            {
+                objTimer.Tick += (s, e) =>
+                {
+                    Form objBox = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Text == p_strTitle);
+                    if (objBox == null)
+                        return;
+                    objTimer.Stop();
+                    strText = (string)objBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objBox);
+                    objBox.Controls.OfType<Button>().Single(b => b.Text == p_strButton).PerformClick();
+                };
+                objTimer.Start();
+                p_objAction();
+            }
+            return strText;
+        }
+
         internal static void CloseWithoutPrompt(MainForm p_objForm)
         {
             p_objForm.m_bIsCancel = true;
@@ -44,6 +68,70 @@ namespace MailMigrationWizard.Tests
             Assert.False(Field<ToolStripButton>(objForm, "BuyToolStripBtn").Visible);
             Assert.False(Field<ToolStripMenuItem>(objForm, "BuyToolStripMenuItem").Available);
             CloseWithoutPrompt(objForm);
+        }
+
+        [Fact]
+        public void FullCode101ShowsTheActivationAlertAndAnUnknownTypeTheValidationError()
+        {
+            MainForm objForm = null;
+            Assert.Equal("License activated successfully.", Answer(MessageClass.strAppTitle, "OK", () => objForm = new MainForm("FULL", "101")));
+            Assert.False(objForm.IsDisposed);
+            Assert.False(objForm.m_IsDemoVersion);
+            CloseWithoutPrompt(objForm);
+
+            Assert.Equal("Error occurs while license validation.", Answer(MessageClass.strAppTitle, "OK", () => objForm = new MainForm("TRIAL", "100")));
+            Assert.True(objForm.IsDisposed);
+        }
+
+        [Fact]
+        public void FirstRunShowsThePrerequisiteCheckAndWritesIsFirstRunBackAsFalse()
+        {
+            // Mono reads a config file once per application domain, so the first run gets a domain of its own.
+            string strConfig = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".config");
+            File.WriteAllText(strConfig, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile).Replace("key=\"IsFirstRun\" value=\"false\"", "key=\"IsFirstRun\" value=\"true\""));
+            AppDomain objDomain = AppDomain.CreateDomain("FirstRun", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = strConfig });
+            try
+            {
+                objDomain.DoCallBack(StartFirstRun);
+                Assert.Equal("Access to file system: available", objDomain.GetData("Check"));
+                Assert.Contains("key=\"IsFirstRun\" value=\"false\"", File.ReadAllText(strConfig));
+            }
+            finally
+            {
+                AppDomain.Unload(objDomain);
+                File.Delete(strConfig);
+            }
+        }
+
+        private static void StartFirstRun()
+        {
+            MainForm objForm = null;
+            AppDomain.CurrentDomain.SetData("Check", Answer("Check Pre-requisite", "OK", () => objForm = new MainForm("DEMO", "100")));
+            CloseWithoutPrompt(objForm);
+        }
+
+        [Fact]
+        public void HelpShortcutsShowAboutUsAndThePrerequisiteReport()
+        {
+            MainForm objForm = new MainForm("DEMO", "100");
+            MethodInfo objProcessCmdKey = typeof(MainForm).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance);
+            string strAbout = Answer("About " + MessageClass.strAppName, "OK", () => objProcessCmdKey.Invoke(objForm, new object[] { new Message(), Keys.Alt | Keys.U }));
+            Assert.Equal(MessageClass.strAppName + Environment.NewLine + "Version " + MessageClass.strAppVersion + Environment.NewLine
+                + MessageClass.CompanyName + Environment.NewLine + "https://example.com/olm-to-mbox", strAbout);
+            Assert.Equal("Access to file system: available", Answer("Check Pre-requisite", "OK", () => objProcessCmdKey.Invoke(objForm, new object[] { new Message(), Keys.Alt | Keys.P })));
+            CloseWithoutPrompt(objForm);
+        }
+
+        [Fact]
+        public void ExitAsksFirstAndNoKeepsTheWindowWhileYesClosesIt()
+        {
+            MainForm objForm = new MainForm("DEMO", "100");
+            objForm.Show();
+            ToolStripMenuItem objExit = Field<ToolStripMenuItem>(objForm, "ExitToolStripMenuItem");
+            Assert.Equal("Are you sure you want to close the application?", Answer(MessageClass.strAppName, "No", objExit.PerformClick));
+            Assert.False(objForm.IsDisposed);
+            Assert.NotNull(Answer(MessageClass.strAppName, "Yes", objExit.PerformClick));
+            Assert.True(objForm.IsDisposed);
         }
 
         [Theory]

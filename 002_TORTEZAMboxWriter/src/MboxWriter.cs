@@ -29,7 +29,8 @@ namespace TORTEZA.MboxWriter
 
         public enum ECreationDisposition : uint
         {
-            CreateAlways = 2
+            CreateAlways = 2,
+            OpenAlways = 4
         }
 
         [DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Unicode)]

@@ -54,15 +54,18 @@ namespace TORTEZA.MboxWriter
         /// <param name="p_FilePath">Destination and Mbox file name</param>
 		private void createMboxFile(string p_FilePath)
 		{
+            // CREATE starts a file anew only the first time this writer opens it; after that it appends.
+            bool bCreate = m_Mode == TORTEZA.Writer.SysWriterCommon.Mode.CREATE && !m_CreatedFolders.ContainsKey(Path.GetFullPath(p_FilePath));
             try
             {
                 SaveMBox();
-                if (m_Mode == TORTEZA.Writer.SysWriterCommon.Mode.CREATE)
+                if (bCreate)
 					oMBoxFile = new FileStream(p_FilePath, FileMode.Create);
-                if (m_Mode == TORTEZA.Writer.SysWriterCommon.Mode.INCREMENTAL)
+                else
                     oMBoxFile = new FileStream(p_FilePath, FileMode.Append, FileAccess.Write);
 
                 oSW = new BinaryWriter(oMBoxFile);
+                m_CreatedFolders[Path.GetFullPath(p_FilePath)] = true;
             }
             catch (System.Exception)
             {
@@ -71,7 +74,7 @@ namespace TORTEZA.MboxWriter
 					// With \\?\, the path is passed to the Unicode version of the function and you can use up to 32,767 characters. But you must use fully qualified paths. The "?" tells Windows to skip any parsing and send the path straight to the filesystem.
 					string ph = "\\\\?\\" + p_FilePath;// Prepend \\?\ before passing the path
 					// Return a handle to file
-					Microsoft.Win32.SafeHandles.SafeFileHandle fh = FilePathCreation.CreateFile(ph, FilePathCreation.EFileAccess.GenericWrite, FilePathCreation.EFileShare.None, IntPtr.Zero, FilePathCreation.ECreationDisposition.CreateAlways, 0, IntPtr.Zero);
+					Microsoft.Win32.SafeHandles.SafeFileHandle fh = FilePathCreation.CreateFile(ph, FilePathCreation.EFileAccess.GenericWrite, FilePathCreation.EFileShare.None, IntPtr.Zero, bCreate ? FilePathCreation.ECreationDisposition.CreateAlways : FilePathCreation.ECreationDisposition.OpenAlways, 0, IntPtr.Zero);
 
 					int r = System.Runtime.InteropServices.Marshal.GetLastWin32Error();
 					if (fh.IsInvalid)
@@ -84,8 +87,10 @@ namespace TORTEZA.MboxWriter
 							oMBoxFile = new FileStream(fh, FileAccess.Write);
 						if (m_Mode == TORTEZA.Writer.SysWriterCommon.Mode.INCREMENTAL)
 							oMBoxFile = new FileStream(fh, FileAccess.Write);
+						oMBoxFile.Seek(0, SeekOrigin.End);
 
 						oSW = new BinaryWriter(oMBoxFile);
+						m_CreatedFolders[Path.GetFullPath(p_FilePath)] = true;
 					}
 				}
 				catch (Exception ex)
@@ -149,7 +154,7 @@ namespace TORTEZA.MboxWriter
                         createMboxFile(strMailFileName); 
                     else
                         createMboxFile(strMailFileName, true);                    
-                    success = true;
+                    success = oMBoxFile != null;
                 }
                 else
                     success = false;
@@ -173,12 +178,9 @@ namespace TORTEZA.MboxWriter
 			bool success = false;
 			try
 			{
-				string strMailFileName;
 				if (p_objFolder != null)
 				{
-                    strMailFileName = m_DestinationFolder + System.IO.Path.DirectorySeparatorChar + p_objFolder.m_strFolderName + ".mbox";
-                    if (!System.IO.File.Exists(strMailFileName))
-                        createMboxFile(strMailFileName);
+                    AddFolder(p_objFolder);
 				}
 				foreach (CreateParams item in p_objCreateParamsItem)
 				{
@@ -289,7 +291,7 @@ namespace TORTEZA.MboxWriter
 					}
 				}
 				#endregion
-                return true;
+                return success;
 			}
 			catch(Exception ex)
 			{
@@ -440,8 +442,8 @@ namespace TORTEZA.MboxWriter
 				System.Text.StringBuilder sEML = new System.Text.StringBuilder("From ");
 
 				//DW-3918: Attachment exporting not successful for nsf to mail.
-				formatSenderEmailAddress(oEmail.FromAddress);
-				sEML = sEML.Append(oEmail.FromAddress).Append(" ").Append(oEmail.LocalDate.DayOfWeek.ToString().Substring(0, 3)).Append(" ");
+				string sFrom = formatSenderEmailAddress(oEmail.FromAddress);
+				sEML = sEML.Append(sFrom).Append(" ").Append(oEmail.LocalDate.DayOfWeek.ToString().Substring(0, 3)).Append(" ");
 				sEML = sEML.Append(oEmail.LocalDate.ToString("MMMM").Substring(0, 3)).Append(" ").Append(oEmail.LocalDate.Day).Append(" ").Append(oEmail.LocalDate.TimeOfDay.ToString()).Append(" ").Append(oEmail.LocalDate.Year);
                 try
                 {
@@ -490,7 +492,7 @@ namespace TORTEZA.MboxWriter
 				{
 					try
 					{
-						WriteBinary(sEMLPath, sEML);
+						return WriteBinary(sEMLPath, sEML);
 					}
 					catch (Exception edx)
 					{
@@ -525,8 +527,9 @@ namespace TORTEZA.MboxWriter
         /// </summary>
         /// <param name="sEMLPath">Eml Path</param>
         /// <param name="sEML">App Dependent Object Value</param>
-		private void WriteBinary(string sEMLPath, StringBuilder sEML)
+		private bool WriteBinary(string sEMLPath, StringBuilder sEML)
 		{
+			StreamReader sReadFile = null;
 			try
 			{
 				#region Logic to write symbols irrespective of Encoding
@@ -534,7 +537,7 @@ namespace TORTEZA.MboxWriter
 				oSW.Write(System.Text.Encoding.UTF8.GetBytes(sEML.ToString()));
 				oSW.Write(System.Text.Encoding.UTF8.GetBytes("\r\n"));
 				string sEMLContent;
-				StreamReader sReadFile = new StreamReader(sEMLPath);
+				sReadFile = new StreamReader(sEMLPath);
 				while ((sEMLContent = sReadFile.ReadLine()) != null)
 				{
 					oSW.Write(System.Text.Encoding.UTF8.GetBytes(sEMLContent + "\r\n"));
@@ -543,6 +546,7 @@ namespace TORTEZA.MboxWriter
 				sReadFile.Dispose();
 				oSW.Write(System.Text.Encoding.UTF8.GetBytes("\r\n\r\n"));
 				#endregion
+				return true;
 			}
 			catch (Exception ex)
 			{
@@ -550,8 +554,11 @@ namespace TORTEZA.MboxWriter
 			}
 			finally
 			{
+				if (sReadFile != null)
+					sReadFile.Dispose();
 				GC.Collect();
 			}
+			return false;
 		}
 
         /// <summary>
@@ -577,7 +584,7 @@ namespace TORTEZA.MboxWriter
 				oEmail.FromAddress = formatSenderEmailAddress(p_objMail.SenderEmailAddress);
 				//DW-11082: mbox not able to export post MSG file or exported emails
 				sEML = sEML.Append("From ");
-				sEML = sEML.Append(p_objMail.SenderEmailAddress).Append(" ").Append(p_objMail.ReceivedDateTime.DayOfWeek.ToString().Substring(0, 3)).Append(" ");
+				sEML = sEML.Append(oEmail.FromAddress).Append(" ").Append(p_objMail.ReceivedDateTime.DayOfWeek.ToString().Substring(0, 3)).Append(" ");
 				sEML = sEML.Append(p_objMail.ReceivedDateTime.ToString("MMMM").Substring(0, 3)).Append(" ").Append(p_objMail.ReceivedDateTime.Day).Append(" ").Append(p_objMail.ReceivedDateTime.TimeOfDay.ToString()).Append(" ").Append(p_objMail.ReceivedDateTime.Year);
 				// DW-2375 - MBOX - All Body reads as attachments
 				if (!string.IsNullOrEmpty(p_objMail.HTMLBody))
@@ -620,6 +627,8 @@ namespace TORTEZA.MboxWriter
 									sw = new System.IO.StreamWriter(largAttachmentFilePath);
 									sw.WriteLine("Folder,Mail Subject, Attachment name");
 								}
+								else if (sw == null)
+									sw = new System.IO.StreamWriter(largAttachmentFilePath, true);
 							}
 							#endregion
 							else
@@ -687,6 +696,8 @@ namespace TORTEZA.MboxWriter
 							m_LogFileObj.LogError("SysFolderHierarchyView", "addEMLFromMIME", inEx.Message);
 						}
 					}
+					if (sw != null)
+						sw.Close();
 				}
 				strBuffer = formatBody(p_objMail, strBuffer, oEmail);
                 #endregion
@@ -855,6 +866,7 @@ namespace TORTEZA.MboxWriter
 				{
 					oMBoxFile.Close();
 					oMBoxFile = null;
+					oSW = null;
 				}
 			}
 			catch (Exception ex)

@@ -165,6 +165,28 @@ namespace MailMigrationWizard.Tests
         }
 
         [Fact]
+        public void CreateKeepsWhatItWroteWhenItReturnsToAFolderAndAnMboxThatCannotBeOpenedFails()
+        {
+            IWriter objWriter = NewWriter(SysWriterCommon.Mode.CREATE);
+            Folder objInbox = NewFolder("\\Inbox");
+            objWriter.AddFolder(objInbox);
+            objWriter.AddItem(objInbox, Item(NewMail("One")));
+            objWriter.AddFolder(NewFolder("\\Sent"));
+            objWriter.AddItem(objInbox, Item(NewMail("Two")));
+            string strEml = Path.Combine(m_strDest, "saved.eml");
+            File.WriteAllText(strEml, "From: carl@example.com\r\nSubject: Lost\r\n\r\nBody\r\n");
+            // A file stands where the folder's directory would go.
+            File.WriteAllText(Path.Combine(m_strDest, "Blocked"), "");
+            Folder objBlocked = NewFolder("\\Blocked");
+            Assert.False(objWriter.AddFolder(objBlocked));
+            objWriter.AddItem(objBlocked, Item(new Mail { Subject = "Lost", m_strEMLFilePath = strEml }));
+            objWriter.Release();
+            Assert.Equal(new[] { "One", "Two" }, ReadMbox(Path.Combine(m_strDest, "Inbox", "Inbox.mbox")).Select(m => m.Subject));
+            Assert.Equal(new[] { "One", "Two" }, m_lstSucceeded);
+            Assert.Equal(new[] { "Lost" }, m_lstFailed);
+        }
+
+        [Fact]
         public void AFolderNameOver64CharactersIsCut()
         {
             string strName = new string('x', 70);
@@ -179,7 +201,14 @@ namespace MailMigrationWizard.Tests
             objMail.m_ItemSize = 150;
             objMail.m_strFolderPath = "\\Inbox";
             WriteOne(SysWriterCommon.Mode.CREATE, "\\Inbox", objMail);
-            Assert.Contains("\\Inbox,Huge,big.bin", File.ReadAllText(Path.Combine(m_strDest, "LargeAttachment.csv")));
+            // A second large mail adds its line to the CSV that the first one started.
+            Mail objSecond = NewMail("Huger", new Attachment { FileName = "bigger.bin", AsArray = new byte[] { 2 } });
+            objSecond.m_ItemSize = 200;
+            objSecond.m_strFolderPath = "\\Sent";
+            WriteOne(SysWriterCommon.Mode.CREATE, "\\Sent", objSecond);
+            string strCsv = File.ReadAllText(Path.Combine(m_strDest, "LargeAttachment.csv"));
+            Assert.Contains("\\Inbox,Huge,big.bin", strCsv);
+            Assert.Contains("\\Sent,Huger,bigger.bin", strCsv);
             MimeMessage objMessage = ReadMbox(Path.Combine(m_strDest, "Inbox", "Inbox.mbox")).Single();
             Assert.Empty(objMessage.Attachments);
         }

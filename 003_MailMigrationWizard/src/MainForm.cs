@@ -104,6 +104,9 @@ namespace MailMigrationWizard
                 // can only be added after it, because panel_Main does not exist until then.
                 InitializeComponent();
                 this.DoubleBuffered = true;
+                // A layered window is drawn only once its layered attributes are set; WinForms sets
+                // them, fully opaque, when the handle of a form that allows transparency is created.
+                this.AllowTransparency = true;
                 panel_Main.Controls.Add(m_objFirstStepOfOlm);
                 ReadKeyCommnads();
                 XmlConfigurator.Configure();
@@ -488,6 +491,7 @@ namespace MailMigrationWizard
                     lotusVersion = lotusRegKey.GetValue(subkeyName).ToString();
                     break;
                 }
+                lotusRegKey.Close();
 
             }
             catch (Exception exObj)

@@ -55,7 +55,8 @@ namespace TORTEZA.MboxWriter
 		private void createMboxFile(string p_FilePath)
 		{
             // CREATE starts a file anew only the first time this writer opens it; after that it appends.
-            bool bCreate = m_Mode == TORTEZA.Writer.SysWriterCommon.Mode.CREATE && !m_CreatedFolders.ContainsKey(Path.GetFullPath(p_FilePath));
+            string strFullPath = Path.GetFullPath(p_FilePath);
+            bool bCreate = m_Mode == TORTEZA.Writer.SysWriterCommon.Mode.CREATE && !m_CreatedFolders.ContainsKey(strFullPath);
             try
             {
                 SaveMBox();
@@ -65,7 +66,7 @@ namespace TORTEZA.MboxWriter
                     oMBoxFile = new FileStream(p_FilePath, FileMode.Append, FileAccess.Write);
 
                 oSW = new BinaryWriter(oMBoxFile);
-                m_CreatedFolders[Path.GetFullPath(p_FilePath)] = true;
+                m_CreatedFolders[strFullPath] = true;
             }
             catch (System.Exception)
             {
@@ -90,7 +91,7 @@ namespace TORTEZA.MboxWriter
 						oMBoxFile.Seek(0, SeekOrigin.End);
 
 						oSW = new BinaryWriter(oMBoxFile);
-						m_CreatedFolders[Path.GetFullPath(p_FilePath)] = true;
+						m_CreatedFolders[strFullPath] = true;
 					}
 				}
 				catch (Exception ex)

@@ -17,7 +17,7 @@ namespace TORTEZA.MboxWriter
 		private long m_Size = 0;
 		private bool m_IsHTML = false;
         private ExceptionLogger m_LogFileObj = new ExceptionLogger("SysFolderHierarchyView");
-        private Hashtable m_CreatedFolders = new Hashtable();
+        private Hashtable m_CreatedMboxFiles = new Hashtable();
         private Guid m_guid;
 		private TORTEZA.Writer.SysWriterCommon.Mode m_Mode;
 		internal FileStream oMBoxFile = null;
@@ -56,7 +56,7 @@ namespace TORTEZA.MboxWriter
 		{
             // CREATE starts a file anew only the first time this writer opens it; after that it appends.
             string strFullPath = Path.GetFullPath(p_FilePath);
-            bool bCreate = m_Mode == TORTEZA.Writer.SysWriterCommon.Mode.CREATE && !m_CreatedFolders.ContainsKey(strFullPath);
+            bool bCreate = m_Mode == TORTEZA.Writer.SysWriterCommon.Mode.CREATE && !m_CreatedMboxFiles.ContainsKey(strFullPath);
             try
             {
                 SaveMBox();
@@ -66,7 +66,7 @@ namespace TORTEZA.MboxWriter
                     oMBoxFile = new FileStream(p_FilePath, FileMode.Append, FileAccess.Write);
 
                 oSW = new BinaryWriter(oMBoxFile);
-                m_CreatedFolders[strFullPath] = true;
+                m_CreatedMboxFiles[strFullPath] = true;
             }
             catch (System.Exception)
             {
@@ -91,7 +91,7 @@ namespace TORTEZA.MboxWriter
 						oMBoxFile.Seek(0, SeekOrigin.End);
 
 						oSW = new BinaryWriter(oMBoxFile);
-						m_CreatedFolders[strFullPath] = true;
+						m_CreatedMboxFiles[strFullPath] = true;
 					}
 				}
 				catch (Exception ex)
@@ -149,7 +149,6 @@ namespace TORTEZA.MboxWriter
                     {
                         p_objFolder.m_strFolderName = p_objFolder.m_strFolderName.Substring(0, 20)+"LongPathFile";
                     }
-                    strMailFileName = string.Empty;
                     strMailFileName = subdir.TrimEnd('\\') + System.IO.Path.DirectorySeparatorChar + p_objFolder.m_strFolderName + ".mbox";
                     if (!System.IO.File.Exists(strMailFileName))
                         createMboxFile(strMailFileName); 
@@ -214,8 +213,7 @@ namespace TORTEZA.MboxWriter
                //DW-4970: Incremental Export not working for MBox
                 if (p_objFolder != null)
                 {
-                    string subdir = null; ;
-                    subdir = Path.Combine(m_DestinationFolder, RemoveInvalidChar(p_objFolder.m_folderPath).TrimStart('\\'));
+                    string subdir = Path.Combine(m_DestinationFolder, RemoveInvalidChar(p_objFolder.m_folderPath).TrimStart('\\'));
                     /*DW-11080 */
                     if (!string.IsNullOrEmpty(p_objFolder.m_strFolderName))
                         p_objFolder.m_strFolderName = RemoveInvalidCharsFromFileName(p_objFolder.m_strFolderName);
@@ -247,7 +245,6 @@ namespace TORTEZA.MboxWriter
                     {
                         p_objFolder.m_strFolderName = p_objFolder.m_strFolderName.Substring(0, 20) + "LongPathFile";
                     }
-                    strMailFileName = string.Empty;
                     strMailFileName = subdir.TrimEnd('\\') + System.IO.Path.DirectorySeparatorChar + p_objFolder.m_strFolderName + ".mbox";
 
                     if (!System.IO.File.Exists(strMailFileName))
@@ -314,7 +311,6 @@ namespace TORTEZA.MboxWriter
         /// <param name="strString">string with lm characters</param>
         public static string RemoveInvalidChar(string strString)
 		{
-			string methodName = "RemoveInvalidChar";
 			string FinalString = "";
 			try
 			{
@@ -460,7 +456,6 @@ namespace TORTEZA.MboxWriter
                     }
                     try
                     {
-                        strToFile = null;
                         strToFile = oEmail.GetMime();
                     }
                     catch (Exception ecc)
@@ -569,7 +564,7 @@ namespace TORTEZA.MboxWriter
 		private bool addEMLFromMIME(Mail p_objMail)
 		{
 			System.Text.StringBuilder sEML = new StringBuilder();
-			string FileName = string.Empty;
+			string strToFile = string.Empty;
 			string final = string.Empty;
 			string strBuffer = string.Empty;
 			
@@ -661,7 +656,7 @@ namespace TORTEZA.MboxWriter
 									if (iCount == 0)
 										sw.WriteLine(p_objMail.m_strFolderPath + "," + p_objMail.Subject + "," + objAttach.FileName);
 									else
-										sw.WriteLine(" " + "," + "" + "," + objAttach.FileName); ;
+										sw.WriteLine(" " + "," + "" + "," + objAttach.FileName);
 									sw.Flush();
 									#endregion
 								}
@@ -702,13 +697,12 @@ namespace TORTEZA.MboxWriter
 				}
 				strBuffer = formatBody(p_objMail, strBuffer, oEmail);
                 #endregion
-                FileName = null;
-                FileName = oEmail.GetMime();
-                if (FileName.Substring(FileName.Length - 2, 2) == "\r\n")
+                strToFile = oEmail.GetMime();
+                if (strToFile.Substring(strToFile.Length - 2, 2) == "\r\n")
                 {
-                    FileName = FileName.Substring(0, FileName.Length - 2);
+                    strToFile = strToFile.Substring(0, strToFile.Length - 2);
                 }
-                final = sEML.ToString() + "\r\n" + FileName + "\r\n\r\n";
+                final = sEML.ToString() + "\r\n" + strToFile + "\r\n\r\n";
                 oSW.Write(System.Text.Encoding.UTF8.GetBytes(final));
             }
 			catch (Exception ex)
@@ -830,14 +824,12 @@ namespace TORTEZA.MboxWriter
 						int start = match.Index;
 
 						int end = f_Body.IndexOf("\"", start + 5);
-						int lenmght = end - 2;
-						int extlen = lenmght - (start + 4);
+						int length = end - 2;
+						int extlen = length - (start + 4);
 						string subString = f_Body.Substring(start + 5, extlen + 1);
 						if (subString.Contains(p_Attachmnt.FileName))
 						{
-							string replacestr = f_Body.Replace(subString, "cid:" + contentID);
-							f_Body = "";
-							f_Body = replacestr;
+							f_Body = f_Body.Replace(subString, "cid:" + contentID);
 						}
 					}
 					catch (Exception ex)

@@ -16,8 +16,7 @@ namespace TORTEZA.MboxWriter
 		/// <param name="p_objCreateParam">Parameters for creating the writer</param>
         public override IWriter CreateInstance(TORTEZA.Writer.SysWriterCommon.CreateWriterParams p_objCreateParam)
 		{
-            MboxWriter objMboxWriterhere = new MboxWriterExecution(p_objCreateParam);
-			return objMboxWriterhere;
+			return new MboxWriterExecution(p_objCreateParam);
 		}
 	}
 }

@@ -108,7 +108,7 @@ namespace MailMigrationWizard
                 // them, fully opaque, when the handle of a form that allows transparency is created.
                 this.AllowTransparency = true;
                 panel_Main.Controls.Add(m_objFirstStepOfOlm);
-                ReadKeyCommnads();
+                ReadKeyCommands();
                 XmlConfigurator.Configure();
 
                 // The IsFirstRun setting must be present in the application config. A missing key
@@ -153,7 +153,7 @@ namespace MailMigrationWizard
         {
             string strCommand = "";
 
-            // If the key file is missing or its Commands element has no children, ReadKeyCommnads
+            // If the key file is missing or its Commands element has no children, ReadKeyCommands
             // leaves this dictionary empty, so every key falls through to the base handler
             // unchanged.
             if (m_dictShortcutKeys.ContainsKey((int)keyData))
@@ -193,7 +193,7 @@ namespace MailMigrationWizard
         /// <summary>
         /// Function is used to Read Key Commands from the XML file.
         /// </summary>
-        internal void ReadKeyCommnads()
+        internal void ReadKeyCommands()
         {
             m_dictShortcutKeys = new Dictionary<int, string>();
             XmlDocument XmlDoc = new XmlDocument();
@@ -208,7 +208,7 @@ namespace MailMigrationWizard
                 if (!File.Exists(strFilePath))
                     return;
 
-                XmlDoc.Load(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "XML", "KeyCommands.xml"));
+                XmlDoc.Load(strFilePath);
                 elemList = XmlDoc.GetElementsByTagName("Commands");
                 // Only the first Commands element in the file is read; any later ones are ignored.
                 Node = elemList[0];
@@ -344,12 +344,12 @@ namespace MailMigrationWizard
             try
             {
                 //Displaying Splash Screen like all software        
-                Splash_Screen objSpashScreen = new Splash_Screen();
-                objSpashScreen.Show();
+                Splash_Screen objSplashScreen = new Splash_Screen();
+                objSplashScreen.Show();
                 // The splash screen blocks the calling thread for five seconds, and the
                 // constructor waits for it before building the main window.
                 Thread.Sleep(5000);
-                objSpashScreen.Close();
+                objSplashScreen.Close();
             }
             catch (Exception exObj)
             {
@@ -470,7 +470,6 @@ namespace MailMigrationWizard
         /// <returns></returns>
         public string ReadRegistry()
         {
-            string functionName = "ReadRegistry()";
             string lotusVersion = string.Empty;
             string lotusRegistry = "Lotus.NotesSession\\CurVer";
 

@@ -193,7 +193,7 @@ namespace MailMigrationWizard.Tests
             try
             {
                 File.WriteAllText(strFile, "<Commands><Command name=\"Home\"><Key code=\"262144\"/><Key code=\"66\"/></Command><Command name=\"Buy\"><Key code=\"262210\"/></Command></Commands>");
-                objForm.ReadKeyCommnads();
+                objForm.ReadKeyCommands();
                 Assert.Equal("Home", objForm.m_dictShortcutKeys[262210]);
             }
             finally

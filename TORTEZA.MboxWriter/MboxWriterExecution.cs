@@ -605,7 +605,7 @@ namespace TORTEZA.MboxWriter
 						try
 						{
 							//DW-4642: Hidden attachments not exported.(Also, Hidden property of Attachment object implemented)
-							Attachment objAttach = (Attachment)p_objMail.Attachments[iCount];
+							Attachment objAttach = p_objMail.Attachments[iCount];
 							string strEMLAttachmentPath = m_DestinationFolder;
 							#region identifying large attachments
 							if (p_objMail.m_ItemSize > 100)
